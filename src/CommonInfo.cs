@@ -280,6 +280,7 @@ namespace GarlaBex
                     vwidx ++;
                     ColumnList[idx].vwColId = vwidx;
                     lstv.Columns.Add(ColumnList[idx].name, ColumnList[idx].bShow ? 60 : 0);
+                    if (loadFunc && ColumnList[idx].funinfo.name.Length > 0) excuteJava.bAddFunc(ColumnList[idx].funinfo.funBody);
                     ColumnList[idx].colWidth =60;
                 }
             }
@@ -740,6 +741,71 @@ namespace GarlaBex
                     case "请分别绕XYZ轴均匀转动圆圈,操作完成后点击[确定]退出！":
                         strVal = "Please rotate the circle around the XYZ axis evenly, and then click [OK] to exit after the operation is completed.";
                         break;
+                    #region *** 对话框 ***
+                    case "确定":
+                        strVal = "OK";
+                        break;
+                    case "设备编号":
+                        strVal = "Module No.";
+                        break;
+                    case "设备编号不可为空！":
+                        strVal = "Module number cannot be empty!";
+                        break;
+                    case "地址":
+                        strVal = "Address";
+                        break;
+                    case "端口":
+                        strVal = "Port";
+                        break;
+                    case "出厂测试":
+                        strVal = "Factory test";
+                        break;
+                    case "密码":
+                        strVal = "Password";
+                        break;
+                    case "名称":
+                        strVal = "Name";
+                        break;
+                    case "数值":
+                        strVal = "Value";
+                        break;
+                    case "原始数据":
+                        strVal = "Raw data";
+                        break;
+                    case "指令编辑":
+                        strVal = "Command editor";
+                        break;
+                    case "指令名称":
+                        strVal = "Command name";
+                        break;
+                    case "上级指令":
+                        strVal = "Parent";
+                        break;
+                    case "指令":
+                        strVal = "Command ";
+                        break;
+                    case "弹出类型":
+                        strVal = "Popup type";
+                        break;
+                    case "无":
+                        strVal = "None";
+                        break;
+                    case "确认":
+                        strVal = "Confirm";
+                        break;
+                    case "隐藏":
+                        strVal = "Hidden";
+                        break;
+                    case "输入编号":
+                        strVal = "Enter number";
+                        break;
+                    case "隐藏输入":
+                        strVal = "Hidden input";
+                        break;
+                    case "检查返回":
+                        strVal = "Check reply";
+                        break;
+                    #endregion
 
                 }
 			}

@@ -581,6 +581,7 @@ namespace GarlaBex
                 ShowMsg("请正确输入IP地址", 2, true);
                 return;
             }
+            if (!OpenComOK()) return;
             this.Enabled = false;
             byte[] SendBuf = Encoding.Default.GetBytes("WIT" + IPTemp + "\r\n");
             if (SerialCom.iWrite(SendBuf) == 0)
@@ -686,7 +687,8 @@ namespace GarlaBex
         {
             // The official server always uses TCP and the local computer always UDP, so the
             // protocol choice is locked. Only the custom server unlocks it and shows the address
-            // fields.
+            // fields. Being unchecked changes nothing, so a saved custom protocol stays.
+            if (!radioWitServer.Checked) return;
             radioTCP.Checked = true;
             radioUDP.Checked = false;
             panel7.Enabled = false;
@@ -695,6 +697,7 @@ namespace GarlaBex
 
         private void radioCurHostComputer_CheckedChanged(object sender, EventArgs e)
         {
+            if (!radioCurHostComputer.Checked) return;
             radioTCP.Checked = false;
             radioUDP.Checked = true;
             panel7.Enabled = false;
