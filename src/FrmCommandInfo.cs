@@ -210,12 +210,31 @@ namespace GarlaBex
             return idx;
         }
 
+        /// <summary>
+        /// The lstCommand index of the chosen parent, or -1 for 根目录.
+        /// </summary>
+        private int SelectedParent()
+        {
+            return cmbParent.SelectedIndex > 0 ? lstParentIdx[cmbParent.SelectedIndex - 1] : -1;
+        }
+
+        /// <summary>
+        /// How many commands stand from idx on as one: a top-level one with its sub-items.
+        /// </summary>
+        private int BlockSize(int idx)
+        {
+            int iCount = 1;
+            while (lstCommand[idx].strKey.Length == 0 && idx + iCount < lstCommand.Count && lstCommand[idx + iCount].strKey.Length > 0)
+                iCount++;
+            return iCount;
+        }
+
         private void btnAdd_Click(object sender, EventArgs e)
         {
             CommandInfo cmd = CheckCommand(-1);
             if (cmd == null)
                 return;
-            int idx = InsertCommand(cmd, cmbParent.SelectedIndex > 0 ? lstParentIdx[cmbParent.SelectedIndex - 1] : -1);
+            int idx = InsertCommand(cmd, SelectedParent());
             SaveCommands(idx);
             MessageBox.Show(CommonInfo.get_English("新增指令成功"));
         }
@@ -231,7 +250,7 @@ namespace GarlaBex
             CommandInfo cmd = CheckCommand(idx);
             if (cmd == null)
                 return;
-            int iParent = cmbParent.SelectedIndex > 0 ? lstParentIdx[cmbParent.SelectedIndex - 1] : -1;
+            int iParent = SelectedParent();
             if (iParent == ParentOf(idx))
             {
                 lstCommand[idx] = cmd;
@@ -239,9 +258,7 @@ namespace GarlaBex
             else
             {
                 // A new parent moves the command; a top-level one takes its sub-items along.
-                int iCount = 1;
-                while (lstCommand[idx].strKey.Length == 0 && idx + iCount < lstCommand.Count && lstCommand[idx + iCount].strKey.Length > 0)
-                    iCount++;
+                int iCount = BlockSize(idx);
                 CommandInfo parent = iParent >= 0 ? lstCommand[iParent] : null;
                 List<CommandInfo> lstMoved = lstCommand.GetRange(idx + 1, iCount - 1);
                 lstCommand.RemoveRange(idx, iCount);
@@ -263,10 +280,7 @@ namespace GarlaBex
             if (MessageBox.Show(CommonInfo.get_English("确定要删除") + "【" + lstCommand[idx].name + "】？", CommonInfo.get_English("系统提示"), MessageBoxButtons.YesNo) != DialogResult.Yes)
                 return;
             // A top-level command goes with its sub-items.
-            int iCount = 1;
-            while (lstCommand[idx].strKey.Length == 0 && idx + iCount < lstCommand.Count && lstCommand[idx + iCount].strKey.Length > 0)
-                iCount++;
-            lstCommand.RemoveRange(idx, iCount);
+            lstCommand.RemoveRange(idx, BlockSize(idx));
             SaveCommands(-1);
         }
 
