@@ -219,6 +219,16 @@ namespace GarlaBex
         }
 
         /// <summary>
+        /// The selected command's index, or -1 after saying 请选择指令.
+        /// </summary>
+        private int SelectedCommand()
+        {
+            if (lstCmd.SelectedIndex < 0)
+                MessageBox.Show(CommonInfo.get_English("请选择指令"));
+            return lstCmd.SelectedIndex;
+        }
+
+        /// <summary>
         /// How many commands stand from idx on as one: a top-level one with its sub-items.
         /// </summary>
         private int BlockSize(int idx)
@@ -241,12 +251,9 @@ namespace GarlaBex
 
         private void btnModify_Click(object sender, EventArgs e)
         {
-            int idx = lstCmd.SelectedIndex;
+            int idx = SelectedCommand();
             if (idx < 0)
-            {
-                MessageBox.Show(CommonInfo.get_English("请选择指令"));
                 return;
-            }
             CommandInfo cmd = CheckCommand(idx);
             if (cmd == null)
                 return;
@@ -271,12 +278,9 @@ namespace GarlaBex
 
         private void btnDelete_Click(object sender, EventArgs e)
         {
-            int idx = lstCmd.SelectedIndex;
+            int idx = SelectedCommand();
             if (idx < 0)
-            {
-                MessageBox.Show(CommonInfo.get_English("请选择指令"));
                 return;
-            }
             if (MessageBox.Show(CommonInfo.get_English("确定要删除") + "【" + lstCommand[idx].name + "】？", CommonInfo.get_English("系统提示"), MessageBoxButtons.YesNo) != DialogResult.Yes)
                 return;
             // A top-level command goes with its sub-items.

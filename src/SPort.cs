@@ -1,18 +1,15 @@
 using System;
-using System.Collections.Generic;
 using System.IO.Ports;
 
 namespace ISerialPort
 {
     /// <summary>
-    /// A serial port over System.IO.Ports.SerialPort. With IsEventDataReceived false the
-    /// caller polls IsReadComData; with it true, arriving bytes are gathered by the port's
-    /// DataReceived event until IsReadComData takes them.
+    /// A serial port over System.IO.Ports.SerialPort, read by polling IsReadComData. Its callers
+    /// set IsEventDataReceived false, for polling; DataReceived is not used.
     /// </summary>
     public class SPort
     {
         private SerialPort serialPort = null;
-        private readonly List<byte> lstRecv = new List<byte>();
         public bool IsEventDataReceived { get; set; }
 
         public bool bOpenSerialPort(string strPortName, int iBaudRate, out string strErrorMsg)
@@ -21,7 +18,6 @@ namespace ISerialPort
             try
             {
                 serialPort = new SerialPort(strPortName, iBaudRate);
-                serialPort.DataReceived += SerialPort_DataReceived;
                 serialPort.Open();
                 return true;
             }
@@ -58,25 +54,6 @@ namespace ISerialPort
             }
         }
 
-        private void SerialPort_DataReceived(object sender, SerialDataReceivedEventArgs e)
-        {
-            if (IsEventDataReceived)
-            {
-                lock (lstRecv)
-                {
-                    lstRecv.AddRange(ReadPort());
-                }
-            }
-        }
-
-        private byte[] ReadPort()
-        {
-            byte[] data = new byte[serialPort.BytesToRead];
-            int len = serialPort.Read(data, 0, data.Length);
-            Array.Resize(ref data, len);
-            return data;
-        }
-
         /// <summary>
         /// True with the bytes that arrived since the last call; false when none did.
         /// </summary>
@@ -85,17 +62,10 @@ namespace ISerialPort
             data = new byte[0];
             try
             {
-                if (IsEventDataReceived)
+                if (serialPort != null && serialPort.IsOpen && serialPort.BytesToRead > 0)
                 {
-                    lock (lstRecv)
-                    {
-                        data = lstRecv.ToArray();
-                        lstRecv.Clear();
-                    }
-                }
-                else if (serialPort != null && serialPort.IsOpen && serialPort.BytesToRead > 0)
-                {
-                    data = ReadPort();
+                    data = new byte[serialPort.BytesToRead];
+                    Array.Resize(ref data, serialPort.Read(data, 0, data.Length));
                 }
             }
             catch (Exception)
