@@ -13,7 +13,7 @@ Command from the program: type byte, 12 bytes of module number, data. 1: new mod
 (text); 2: hex bytes (FF AA 68 lo hi sets the period to lo + hi * 256 ms); 4: forwarding server
 ":ip:port". A command for its number is answered with the type byte and the number (not with
 --silent). Search (byte 3, then the program's address) on --search-port: it sends a reading at
-once to that address, port 1399.
+once to that address, port 1399, and keeps sending to its own server.
 """
 import argparse, ipaddress, select, socket, struct, time
 
@@ -70,8 +70,7 @@ while True:
         data, sender = s.recvfrom(200)
         print("got from %s: %s" % (sender, data.hex(" ")), flush=True)
         if s is search and data[:1] == b"\x03":
-            server = loopback(data[1:].decode() + ":1399")
-            sock.sendto(reading(), server)
+            sock.sendto(reading(), loopback(data[1:].decode() + ":1399"))
             continue
         if len(data) < 13 or data[1:13].decode().strip() != no:
             continue
