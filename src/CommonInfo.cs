@@ -216,6 +216,8 @@ namespace GarlaBex
         {
             ReadWriteInI.Init(strAppPath + "\\configColumn.ini");
             ColumnList.Clear();
+            colGroupKeyIndexConn.Clear();
+            colGroupKeyConn.Clear();
             int rmax = 200;
             for (int idx = 1; idx < rmax; idx++)
             {
@@ -861,6 +863,8 @@ namespace GarlaBex
                         System.Threading.Thread.Sleep(300);
                     }
                 }
+                // Every try still found the process, so it was not closed.
+                if (loopCont == 0) bo = false;
             }
             else
             {

@@ -188,7 +188,7 @@ namespace GarlaBex
                 // The current width is saved before the column is hidden, so checking it again
                 // restores that width.
                 CommonInfo.ColumnList[tspid].colWidth = LstView.Columns[CommonInfo.ColumnList[tspid].vwColId].Width;
-                LstView.Columns[tspid + 1].Width = 0;
+                LstView.Columns[CommonInfo.ColumnList[tspid].vwColId].Width = 0;
                 }
             CommonInfo.ColumnList[tspid].bShow = tx.Checked;
             CommonInfo.setlistVwColShow(tspid, tx.Checked ? 1 : 0);
@@ -465,6 +465,12 @@ namespace GarlaBex
             // The update process is also killed on close in case the timer has not fired yet.
             CommonInfo.KillProgramPid(CommonInfo.UpdateProgram_ProcceseId, 10);
             socketudp.CloseSock();
+            // A recording still running is ended so its buffered rows reach the file.
+            if (CommonInfo.bolRecordData)
+                {
+                CommonInfo.bolRecordData = false;
+                CommonInfo.writeDataFile.Close();
+                }
             }
 
         private void listView1_MouseMove(object sender, MouseEventArgs e)

@@ -188,9 +188,9 @@ namespace GarlaBex
         private bool bolFindBytes(byte[] sourceData, byte[] byteFinds, out int IStartIndex)
         {
             // Returns true once every byte of byteFinds has been seen back to back. byteFinds must
-            // hold at least one byte, and an empty sourceData gives false. IStartIndex ends as the
-            // index of the last byte that broke a partial match, or 0 if none did. For "AB\r\n"
-            // searched for CR LF it ends at 1, the index of 'B'.
+            // hold at least one byte, and an empty sourceData gives false. On a match IStartIndex
+            // is the index of the byte just before it, -1 when the match starts the data. For
+            // "AB\r\n" searched for CR LF it ends at 1, the index of 'B'.
             bool Result = false;
             int TempIndex = 0;
             IStartIndex = 0;
@@ -202,12 +202,15 @@ namespace GarlaBex
                     if (TempIndex == byteFinds.Length)
                     {
                         Result = true;
+                        IStartIndex = i - TempIndex;
                         break;
                     }
                 }
                 else
                 {
-                    TempIndex = 0;
+                    // The byte that broke a partial match may start a new one, as the second CR
+                    // of CR CR LF does.
+                    TempIndex = sourceData[i] == byteFinds[0] ? 1 : 0;
                     IStartIndex = i;
                 }
             }
@@ -449,11 +452,12 @@ namespace GarlaBex
 
                         if (!bolFind)
                         {
+                            // The module's echo of WITSTART is noted, and the wait goes on for the
+                            // connect reply that may follow it.
                             bufWifi = Encoding.Default.GetBytes("WITSTART");
                             if (bolFindBytes(tempData.ToArray(), bufWifi, out index))
                             {
                                 bolFind = true;
-                                break;
                             }
                         }
 
@@ -890,14 +894,15 @@ namespace GarlaBex
                 _TempDataArr.AddRange(recBuf);
 
                 int index;
-                // Incoming bytes build up across ticks until a CR LF appears. The buffer is
-                // cleared after each line and past 300 bytes.
-                if (bolFindBytes(_TempDataArr.ToArray(), new byte[] { 0x0d, 0x0a }, out index))
+                // Incoming bytes build up across ticks until a CR LF appears. Each whole line is
+                // taken from the front of the buffer with its CR LF, and the bytes after it stay
+                // for the next line. The buffer is cleared past 300 bytes.
+                while (bolFindBytes(_TempDataArr.ToArray(), new byte[] { 0x0d, 0x0a }, out index))
                 {
                     // index is the last byte before the CR LF, so index + 1 bytes take the text
                     // without the line end. For "AB\r\n" index is 1 and "AB" is shown.
                     string recVal = Encoding.Default.GetString(_TempDataArr.ToArray(), 0, index + 1);
-                    _TempDataArr.Clear();
+                    _TempDataArr.RemoveRange(0, index + 3);
                     if (tmpDataFrm != null && !tmpDataFrm.IsDisposed)
                     {
                         tmpDataFrm.setData(recVal);

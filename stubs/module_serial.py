@@ -9,7 +9,8 @@ SerialPort.GetPortNames lists), then answers the wired network setup:
                                                for the protocol last set; then a data line
                                                ending in CR LF every --period seconds
   WIT<ip> and the 5-byte FF AA commands are taken without an answer.
-Everything it gets is printed. --no-answer wifi|ip|start leaves that step unanswered.
+Everything it gets is printed. --no-answer wifi|ip|start leaves that step unanswered; --echo
+sends each line it gets back before its answer; --lines N sends N data lines in one write.
 The link is removed when it stops.
 """
 import argparse, os, pty, select, time, tty
@@ -18,6 +19,8 @@ p = argparse.ArgumentParser()
 p.add_argument("--link", default="/dev/ttyUSB9")
 p.add_argument("--no-answer", choices=["wifi", "ip", "start"])
 p.add_argument("--period", type=float, default=0.5)
+p.add_argument("--echo", action="store_true")
+p.add_argument("--lines", type=int, default=1)
 a = p.parse_args()
 
 master, slave = pty.openpty()
@@ -49,6 +52,8 @@ try:
                 break
             line, buf = buf[:end].decode(errors="replace"), buf[end + 2:]
             print("got line: " + line, flush=True)
+            if a.echo:
+                os.write(master, line.encode() + b"\r\n")
             if line.startswith("WITWIFI:"):
                 answer("wifi", "WIFI_SET_OK")
             elif line in ("WITTCP", "WITUDP") or line.startswith(("TCPIP:", "UDPIP:")):
@@ -58,8 +63,11 @@ try:
                 answer("start", "SERVER_%s_CONNECT_OK" % protocol)
                 started = a.no_answer != "start"
         if started and time.time() >= due:
-            count += 1
-            os.write(master, b"DATA %d acc=0.01,0.02,0.98\r\n" % count)
+            data = b""
+            for _ in range(a.lines):
+                count += 1
+                data += b"DATA %d acc=0.01,0.02,0.98\r\n" % count
+            os.write(master, data)
             due = time.time() + a.period
 finally:
     os.remove(a.link)

@@ -175,7 +175,13 @@ namespace GarlaBex.Tests
             string log = File.ReadAllText(CommonInfo.curAppPath + "data/" + DateTime.Now.ToString("yyyyMMdd/HH") + ".log");
             Assert.Contains(",WT0005,0.000,0.000,8.000,", log);
             Assert.Contains("WT0005", File.ReadAllLines(CommonInfo.curAppPath + "data/EquipmentNoList.txt"));
+            // Closing the window while recording keeps the rows recorded so far.
+            Menu("viewToolStripMenuItem").PerformClick();
+            Show("WT0005");
+            string recorded = CommonInfo.RecordFileName.Replace('\\', '/');
             Restart();
+            Assert.Equal(2, File.ReadAllLines(recorded).Length);
+            File.Delete(recorded);
             Assert.Contains("WT0005", CommonInfo.EquipmentNoList);
         }
 
@@ -345,6 +351,12 @@ namespace GarlaBex.Tests
             Assert.Equal(new[] { "Current data", "Stop-search" }, new[] { Menu("curToolStripMenuItem").Text, Menu("AutoSearchToolStripMenuItem").Text });
             Assert.Equal(new[] { "Receiving time", "Module No." }, new[] { lst.Columns[0].Text, lst.Columns[1].Text });
             Assert.NotNull(RightMenu("Settings", "Acceleration calibration"));
+            // The columns were read again in English: the details window has each group once.
+            Show("WT0013").Selected = true;
+            Menu("toolStripMenuItemDetails").PerformClick();
+            ListView values = Ui.Find<ListView>(CommonInfo.frmDetailsKeyConn["WT0013"], "lstValues");
+            Assert.Equal(new[] { "Acceleration", "Angular velocity", "Angle", "Magnetic field" }, values.Groups.Cast<ListViewGroup>().Select(g => g.Header));
+            CommonInfo.frmDetailsKeyConn["WT0013"].Close();
             Ui.AnswerBox();
             Menu("simplifiedChineseToolStripMenuItem").PerformClick();
             Restart();

@@ -55,6 +55,18 @@ namespace GarlaBex.Tests
             Assert.True(CommonInfo.KillProgramPid(sleeper.Id));
             Assert.True(sleeper.WaitForExit(2000));
             Assert.True(CommonInfo.KillProgramPid(0));
+            // sh leaves a child that has exited and that its next program never reaps: the child
+            // stays listed, as a zombie, whatever kill it gets.
+            ProcessStartInfo info = new ProcessStartInfo("sh", "-c \"sleep 0.1 & echo $!; exec sleep 30\"");
+            info.UseShellExecute = false;
+            info.RedirectStandardOutput = true;
+            using (Process parent = Process.Start(info))
+            {
+                int zombie = int.Parse(parent.StandardOutput.ReadLine());
+                Assert.True(Ui.WaitFor(() => File.ReadAllText("/proc/" + zombie + "/stat").Split(' ')[2] == "Z"));
+                Assert.False(CommonInfo.KillProgramPid(zombie, 2));
+                parent.Kill();
+            }
         }
 
         [Fact]

@@ -90,7 +90,8 @@ namespace GarlaBex.Tests
 
         /// <summary>
         /// Queues answers: each waits for a modal form of the type named (MessageBoxForm for a
-        /// message box) on top, other than the one answered last, and runs on it.
+        /// message box) on top, other than the one answered last, and runs on it. A message box
+        /// that comes when no answer for one is next is a failure.
         /// </summary>
         public static void Answer(string formType, Action<Form> action)
         {
@@ -135,10 +136,21 @@ namespace GarlaBex.Tests
         private static void Timer_Tick(object sender, EventArgs e)
         {
             Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
-            if (steps.Count == 0 || top == null || top == lastAnswered || top.GetType().Name != steps.Peek().Item1)
+            if (top == null || top == lastAnswered)
+                return;
+            FieldInfo text = top.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+            if (top.GetType().Name == "MessageBoxForm" && (steps.Count == 0 || steps.Peek().Item1 != "MessageBoxForm"))
+            {
+                // A message box that no answer waits for fails the test and is closed, so the
+                // test does not wait on it for ever.
+                lastAnswered = top;
+                Failures.Add(new Exception("Unexpected message: " + text.GetValue(top)));
+                top.BeginInvoke(new Action(top.Close));
+                return;
+            }
+            if (steps.Count == 0 || top.GetType().Name != steps.Peek().Item1)
                 return;
             lastAnswered = top;
-            FieldInfo text = top.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
             Messages.Add(text != null ? (string)text.GetValue(top) : top.Text);
             Action<Form> action = steps.Dequeue().Item2;
             top.BeginInvoke(new Action(() =>

@@ -119,12 +119,23 @@ namespace GarlaBex.Tests
             Assert.True(SerialGot("got line: WITSTART"));
             Assert.Equal(new[] { "Lab", "pw", "1", "2", "127.0.0.1", "1399" },
                 new[] { "WIFIName", "WIFIPwd", "AtMode", "ServerType", "AtDefineIP", "AtDefinePort" }.Select(k => ReadWriteInI.ReadString("WiFiConfiguration", k, "")));
+            // A module that echoes each line, then sends its data lines two to a read, with the
+            // saved settings.
+            StopSerial();
+            StartSerial("--echo --lines 2");
             Wired(f =>
             {
                 Assert.Equal("Lab", Ui.Find<TextBox>(f, "txtWiFiname").Text);
                 Assert.True(Ui.Find<RadioButton>(f, "radioCustomServer").Checked);
                 Assert.True(Ui.Find<RadioButton>(f, "radioUDP").Checked);
+                Click(f, "btnDistributionNetwork");
+                status = Ui.Find<Label>(f, "lblTipMsg").Text;
+                TextBox data = Ui.Find<TextBox>(Ui.Field<FrmTmpData>(f, "tmpDataFrm"), "txtData");
+                Assert.True(Ui.WaitFor(() => data.Text.Contains("DATA 4")));
+                raw = data.Text;
             });
+            Assert.Equal("服务器连接成功！", status);
+            Assert.Contains("DATA 3 acc=0.01,0.02,0.98\r\nDATA 4 acc=0.01,0.02,0.98\r\n", raw);
         }
 
         [Fact]
