@@ -12,7 +12,7 @@ using Xunit;
 namespace GarlaBex.Tests
 {
     /// <summary>
-    /// Jobs 1 to 13, each from the program's start, with the test as the modules.
+    /// The main window's work, each from the program's start, with the test as the modules.
     /// </summary>
     public class MainWindowTests : IDisposable
     {
@@ -90,7 +90,7 @@ namespace GarlaBex.Tests
         }
 
         [Fact]
-        public void Job1_StartShowsTitleColumnsAndStatus()
+        public void StartShowsTitleColumnsAndStatus()
         {
             Assert.Matches(@"\(V\d+\.\d+\.\d+\)$", frm.Text);
             Assert.Equal(16, lst.Columns.Count);
@@ -105,7 +105,7 @@ namespace GarlaBex.Tests
         }
 
         [Fact]
-        public void Job2_ReadingsAreDecodedOneRowPerModuleOrARunningList()
+        public void ReadingsAreDecodedOneRowPerModuleOrARunningList()
         {
             using (UdpClient second = Ui.Module())
             {
@@ -128,7 +128,7 @@ namespace GarlaBex.Tests
         }
 
         [Fact]
-        public void Job3_PauseDropsReadingsUntilResumed()
+        public void PauseDropsReadingsUntilResumed()
         {
             ListViewItem row = Show("WT0003");
             Menu("StopAcceptToolStripMenuItem").PerformClick();
@@ -142,7 +142,7 @@ namespace GarlaBex.Tests
         }
 
         [Fact]
-        public void Job4_SearchReachesTheModulesUntilStopped()
+        public void SearchReachesTheModulesUntilStopped()
         {
             using (UdpClient search = new UdpClient(new IPEndPoint(IPAddress.Loopback, 1400)))
             {
@@ -160,7 +160,7 @@ namespace GarlaBex.Tests
         }
 
         [Fact]
-        public void Job5_RecordWritesHeaderAndRowsAndTheDataLogs()
+        public void RecordWritesHeaderAndRowsAndTheDataLogs()
         {
             Show("WT0005");
             Menu("viewToolStripMenuItem").PerformClick();
@@ -186,7 +186,7 @@ namespace GarlaBex.Tests
         }
 
         [Fact]
-        public void Job6_FilterHidesAColumnAcrossRestarts()
+        public void FilterHidesAColumnAcrossRestarts()
         {
             Show("WT0006");
             RightMenu("筛选", "加速度X(g)").PerformClick();
@@ -201,7 +201,7 @@ namespace GarlaBex.Tests
         }
 
         [Fact]
-        public void Job7_CommandsAreSentAndTheirRepliesChecked()
+        public void CommandsAreSentAndTheirRepliesChecked()
         {
             Show("WT0007").Selected = true;
             Task<byte[][]> sent = Commands(2, true);
@@ -236,7 +236,7 @@ namespace GarlaBex.Tests
         }
 
         [Fact]
-        public void Job8_ForwardingServerIsCheckedAndSent()
+        public void ForwardingServerIsCheckedAndSent()
         {
             Show("WT0008").Selected = true;
             Task<byte[][]> sent = Commands(2, false);
@@ -258,7 +258,7 @@ namespace GarlaBex.Tests
         }
 
         [Fact]
-        public void Job9_DetailsWindowFollowsItsModule()
+        public void DetailsWindowFollowsItsModule()
         {
             Show("WT0009").Selected = true;
             Menu("toolStripMenuItemDetails").PerformClick();
@@ -273,7 +273,7 @@ namespace GarlaBex.Tests
         }
 
         [Fact]
-        public void Job10_3DViewIsSentTheSelectedModulesAngles()
+        public void View3DIsSentTheSelectedModulesAngles()
         {
             Ui.AnswerBox();
             typeof(FrmMain).GetMethod("colToolStripMenuItem_Click", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(frm, new object[] { null, null });
@@ -293,7 +293,7 @@ namespace GarlaBex.Tests
         }
 
         [Fact]
-        public void Job11_FactoryTestNeedsThePassword()
+        public void FactoryTestNeedsThePassword()
         {
             Ui.AnswerInput("FrmCheckPwd", "txtPwd", "guess");
             Ui.AnswerBox();
@@ -312,7 +312,7 @@ namespace GarlaBex.Tests
         }
 
         [Fact]
-        public void Job12_CommandEditorAddsAWorkingSubCommand()
+        public void CommandEditorAddsAWorkingSubCommand()
         {
             Ui.Answer("FrmCommandInfo", f =>
             {
@@ -341,7 +341,7 @@ namespace GarlaBex.Tests
         }
 
         [Fact]
-        public void Job13_LanguageIsWrittenAndUsedAfterTheRestart()
+        public void LanguageIsWrittenAndUsedAfterTheRestart()
         {
             Ui.AnswerBox();
             Menu("americanEnglishToolStripMenuItem").PerformClick();

@@ -14,7 +14,7 @@ using Xunit;
 namespace GarlaBex.Tests
 {
     /// <summary>
-    /// The rules the jobs rest on: the INI files, the formula headers, the command replies and
+    /// The rules the program rests on: the INI files, the formula headers, the command replies and
     /// the command editor's checks.
     /// </summary>
     public class RuleTests

@@ -11,12 +11,12 @@ using Xunit;
 namespace GarlaBex.Tests
 {
     /// <summary>
-    /// Jobs 17 and 18: the TCP server and the public calls that stand alone.
+    /// The TCP server and the public calls that stand alone.
     /// </summary>
     public class StandAloneTests
     {
         [Fact]
-        public void Job17_TcpServerRaisesConnectDataAndDisconnect()
+        public void TcpServerRaisesConnectDataAndDisconnect()
         {
             Tcp_Server server = new Tcp_Server();
             Assert.True(server.StartListen(13990, out string strErr, 30));
@@ -30,7 +30,7 @@ namespace GarlaBex.Tests
         }
 
         [Fact]
-        public void Job18_DataLogsKeepWhatTheyAreGiven()
+        public void DataLogsKeepWhatTheyAreGiven()
         {
             CommonInfo.curAppPath = Path.GetTempPath() + "garlabex-" + Guid.NewGuid().ToString("N") + "/";
             Directory.CreateDirectory(CommonInfo.curAppPath);
@@ -44,7 +44,7 @@ namespace GarlaBex.Tests
         }
 
         [Fact]
-        public void Job18_ProgramsAreStartedAndKilled()
+        public void ProgramsAreStartedAndKilled()
         {
             string file = Path.GetTempFileName();
             File.Delete(file);
@@ -70,7 +70,7 @@ namespace GarlaBex.Tests
         }
 
         [Fact]
-        public void Job18_TooltipShowsAtTheCursor()
+        public void TooltipShowsAtTheCursor()
         {
             using (Form frm = new Form())
             using (ToolTip tip = new ToolTip())

@@ -9,6 +9,7 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using GarlaBex;
+using SocketCommunication;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -187,7 +188,7 @@ namespace GarlaBex.Tests
 
         public static void Send(UdpClient module, byte[] pack)
         {
-            module.Send(pack, pack.Length, new IPEndPoint(IPAddress.Loopback, 1399));
+            module.Send(pack, pack.Length, new IPEndPoint(IPAddress.Loopback, SocketUdp.iListenPort));
         }
     }
 }

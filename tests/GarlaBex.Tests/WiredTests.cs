@@ -12,8 +12,8 @@ using Xunit;
 namespace GarlaBex.Tests
 {
     /// <summary>
-    /// Jobs 14 to 16: the wired network setup window, opened from the main window, against the
-    /// serial module stand-in (which needs stubs/pty_modem.so preloaded, as the README says).
+    /// The wired network setup window, opened from the main window, against the serial module
+    /// stand-in (which needs stubs/pty_modem.so preloaded, as the README says).
     /// </summary>
     public class WiredTests : IDisposable
     {
@@ -90,7 +90,7 @@ namespace GarlaBex.Tests
         }
 
         [Fact]
-        public void Job14_WifiProtocolAndServerAreSetSavedAndFollowedByData()
+        public void WifiProtocolAndServerAreSetSavedAndFollowedByData()
         {
             Ui.Field<ToolStripMenuItem>(frm, "AutoSearchToolStripMenuItem").PerformClick();
             string status = "", raw = "";
@@ -139,7 +139,7 @@ namespace GarlaBex.Tests
         }
 
         [Fact]
-        public void Job14_BadEntriesAndAnUnansweredStepAreReported()
+        public void BadEntriesAndAnUnansweredStepAreReported()
         {
             string[] statuses = new string[3];
             Wired(f =>
@@ -174,7 +174,7 @@ namespace GarlaBex.Tests
         }
 
         [Fact]
-        public void Job15_PcAddressIsCheckedSentAndSaved()
+        public void PcAddressIsCheckedSentAndSaved()
         {
             Wired(f =>
             {
@@ -191,7 +191,7 @@ namespace GarlaBex.Tests
         }
 
         [Fact]
-        public void Job16_CalibrationsAndReturnRateSendTheirBytes()
+        public void CalibrationsAndReturnRateSendTheirBytes()
         {
             Wired(f =>
             {
