@@ -362,18 +362,18 @@ namespace GarlaBex
                                             // first, then the last one: "acc12" gives "@12" and
                                             // "w3" gives "@3". A name with no trailing digit, or a
                                             // single-character name, is kept as written.
-                                            if ((valArray[i].Length > 1))
+                                            if (valArray[i].Length > 1)
                                             {
-                                                if ((valArray[i].Length > 2))
+                                                if (valArray[i].Length > 2)
                                                 {
-                                                    if (!isNumberic(valArray[i].Substring((valArray[i].Length - 2)), out iv))
+                                                    if (!isNumberic(valArray[i].Substring(valArray[i].Length - 2), out iv))
                                                     {
-                                                        isNumberic(valArray[i].Substring((valArray[i].Length - 1)), out iv);
+                                                        isNumberic(valArray[i].Substring(valArray[i].Length - 1), out iv);
                                                     }
                                                 }
                                                 else
                                                 {
-                                                    isNumberic(valArray[i].Substring((valArray[i].Length - 1)), out iv);
+                                                    isNumberic(valArray[i].Substring(valArray[i].Length - 1), out iv);
                                                 }
                                                 if (iv > -1)
                                                 {
@@ -433,9 +433,9 @@ namespace GarlaBex
 		{
 			// MousePosition is in screen coordinates. It is converted to the control's client
 			// coordinates so the tip appears at the cursor.
-			Point ControlPosition = System.Windows.Forms.Control.MousePosition;
-			int ControlX = control.PointToClient(ControlPosition).X;//光标X位置
-			int ControlY = control.PointToClient(ControlPosition).Y;//光标Y位置
+			Point CursorPosition = System.Windows.Forms.Control.MousePosition;
+			int ControlX = control.PointToClient(CursorPosition).X;//光标X位置
+			int ControlY = control.PointToClient(CursorPosition).Y;//光标Y位置
 			tip.Show(message, control, ControlX, ControlY);//自己制定文本框
 			tip.Active = true;
 		}
@@ -834,8 +834,8 @@ namespace GarlaBex
                 {
                     loopCont--;
                     bo = false;
-                    Process[] localById = Process.GetProcesses();
-                    foreach (Process p in localById)
+                    Process[] processes = Process.GetProcesses();
+                    foreach (Process p in processes)
                     {
                         if (p.Id == Pid)
                         {
