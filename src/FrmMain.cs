@@ -51,16 +51,16 @@ namespace GarlaBex
 
             cmdToolStripMenuItem.Visible = false;
             LstView = new myListView();
-            LstView.MouseDown += new MouseEventHandler(listView1_MouseDown);
-            LstView.MouseMove += new MouseEventHandler(listView1_MouseMove);
-            LstView.DoubleClick += LstView_DoubleClick; ;
+            LstView.MouseDown += new MouseEventHandler(LstView_MouseDown);
+            LstView.MouseMove += new MouseEventHandler(LstView_MouseMove);
+            LstView.DoubleClick += LstView_DoubleClick;
 
             groupBox2.Controls.Add(LstView);
 
             CommonInfo.LoadlistViewColInfo(LstView, true);
 
-            var names = Assembly.GetExecutingAssembly().GetName().Version.ToString().Replace(" ", "").Split('.');
-            this.Text = this.Text + "(V" + names[0] + "." + names[1] + "." + names[2] + ")";
+            var versionParts = Assembly.GetExecutingAssembly().GetName().Version.ToString().Replace(" ", "").Split('.');
+            this.Text = this.Text + "(V" + versionParts[0] + "." + versionParts[1] + "." + versionParts[2] + ")";
 
             statusStrip1.Items[0].Text = CommonInfo.get_English("系统启动时间") + " - " + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
             statusStrip1.Items[1].Text = CommonInfo.get_English("就绪") + "...... ";
@@ -162,8 +162,8 @@ namespace GarlaBex
             ToolStripDropDownItem tspar = (ToolStripDropDownItem)RihgtMenu.Items[Filter_Mnid];
             for (int ii = 0; ii < CommonInfo.ColumnList.Count; ii++)
                 {
-                ToolStripItem tsmt = new System.Windows.Forms.ToolStripMenuItem(CommonInfo.ColumnList[ii].name);
-                ((ToolStripMenuItem)tsmt).Checked = CommonInfo.ColumnList[ii].bShow;
+                ToolStripMenuItem tsmt = new System.Windows.Forms.ToolStripMenuItem(CommonInfo.ColumnList[ii].name);
+                tsmt.Checked = CommonInfo.ColumnList[ii].bShow;
                 tsmt.Click += new System.EventHandler(ColRihgtMenuItemClick);
                 tsmt.Tag = ii.ToString();
                 tspar.DropDownItems.Add(tsmt);
@@ -294,7 +294,6 @@ namespace GarlaBex
                             // For example, 35 gives 4 passes, about 40 ms. Zero or negative means
                             // no wait.
                             int tims = CommonInfo.CommandList[repid].hexcmd[ii].jkTimes;
-                            if (tims > 0)
                             while (tims > 0) //必须要有延时，否则出错
                                 {
                                 tims -= 10;
@@ -375,7 +374,7 @@ namespace GarlaBex
             LoadCommandMenu();
             }
 
-        private void listView1_MouseDown(object sender, MouseEventArgs e)
+        private void LstView_MouseDown(object sender, MouseEventArgs e)
             {
             // The context menu opens only in the red display mode, which FrmMain_Shown turns on at
             // start-up.
@@ -473,7 +472,7 @@ namespace GarlaBex
                 }
             }
 
-        private void listView1_MouseMove(object sender, MouseEventArgs e)
+        private void LstView_MouseMove(object sender, MouseEventArgs e)
             {
             }
 
@@ -574,14 +573,14 @@ namespace GarlaBex
         private void wiredDistributionNetworkToolStripMenuItem_Click(object sender, EventArgs e)
             {
             WiredDistributionNetwork wired = new WiredDistributionNetwork();
-            wired.ChangeStatuMessage += Tt_ChangeStatuMessage;
+            wired.ChangeStatuMessage += wired_ChangeStatuMessage;
             wired.Icon = Icon;
 
             wired.ShowDialog();
             wired.Dispose();
             }
 
-        private void Tt_ChangeStatuMessage(int MType)
+        private void wired_ChangeStatuMessage(int MType)
             {
             // The local address is cleared before searching again after wired network setup.
             socketudp.strLocalIpAddress = "";
