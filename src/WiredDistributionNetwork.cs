@@ -677,7 +677,7 @@ namespace GarlaBex
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void txtThreshold_KeyPress(object sender, KeyPressEventArgs e)
+        private void txtPort_KeyPress(object sender, KeyPressEventArgs e)
         {
             e.Handled = BolInputBox(e.KeyChar, 0);
         }
